@@ -4,8 +4,8 @@ using UnityEngine.UI;
 public class Apartaments : MonoBehaviour
 {
     private readonly int[] APARTAMENTS_COUNT = { 5, 12, 12, 9, 8, 7, 6, 2 };
-    private readonly string apartamentPerfixFloor = "Ет. ";
-    private readonly string apartamentPerfixNum = ", ап. №: ";
+    private readonly string apartamentPrefixFloor = "Ет. ";
+    private readonly string apartamentPrefixNum = ", ап. №: ";
     public GameObject[] apartamentsObjects;
     public Text apartamentInfoUi;
     public Image apartamentInfoImage;
@@ -220,7 +220,7 @@ public class Apartaments : MonoBehaviour
         {
             apartamentsObjects[i].SetActive(true);
             Text text = apartamentsObjects[i].transform.GetChild(0).GetComponent<Text>();
-            text.text = apartamentPerfixFloor + (floor + 1) + apartamentPerfixNum + apartamentsNum[i];
+            text.text = apartamentPrefixFloor + (floor + 1) + apartamentPrefixNum + apartamentsNum[i];
             Image image = apartamentsObjects[i].transform.GetChild(1).GetComponent<Image>();
             image.color = apartamentsColors[i];
         }
