@@ -6,7 +6,7 @@ public class Environment
     public static readonly int IPHONE = 2;
     public static readonly int EDITOR_STANDALONE;
 
-    private static readonly int ENVIRONMENT = 1;
+    private static readonly int ENVIRONMENT = ANDROID;
 
     public static int Current
     {
